@@ -8,6 +8,8 @@ public class gatetrig : MonoBehaviour {
     {
         if (other.gameObject.tag == "Player")
         {
+            StopAllCoroutines();
+            Door.GetComponent<Animation>()["door"].speed = 1;
             Door.GetComponent<Animation>().Play();
         }
     }

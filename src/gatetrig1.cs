@@ -8,6 +8,8 @@ public class gatetrig1 : MonoBehaviour {
     {
         if (other.gameObject.tag == "Player")
         {
+            StopAllCoroutines();
+            Door.GetComponent<Animation>()["door2"].speed = 1;
             Door.GetComponent<Animation>().Play();
         }
     }

@@ -95,6 +95,8 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine) => Engine.Step(new Engine.Routine { owner = this, routine = routine });
 
+        public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this && r.method == null);
+
         public void Invoke(string method, float delay) => Engine.routines.Add(new Engine.Routine { owner = this, method = method, frame = Engine.frame, due = Engine.time + delay });
     }
 

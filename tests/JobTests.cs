@@ -270,7 +270,7 @@ public class JobTests
         Assert.Equal("Loading 1", Engine.Scene + " " + Time.timeScale);
     }
 
-    // 13. Gates, opened only by the Player
+    // 13. Gates, opened only by the Player, and again while closing
     [Fact]
     public void OnlyThePlayerOpensAGateWhichClosesAfterItsClip()
     {
@@ -291,6 +291,12 @@ public class JobTests
             AnimationState state = GameObject.Find(door).GetComponent<Animation>()[clip];
             Assert.Equal("0 1", state.time + " " + state.speed);
             Assert.Contains(door + ": animation stopped", Said);
+            Play("enter " + gate, "exit " + gate);
+            output.GetStringBuilder().Clear();
+            Play("enter " + gate);
+            Engine.Run(1);
+            Assert.Contains(door + ": animation " + clip + " played (speed 1,", Said);
+            Assert.DoesNotContain("stopped", Said);
         }
     }
 }
