@@ -86,7 +86,7 @@ public class GameManager : MonoBehaviour
         Time.timeScale = 0;
         PauseContainer.SetActive(true);
         GameObject.Find("MusicManager").GetComponent<MusicManager>().resumeMusic();
-        FindObjectOfType<AdsInappManager>().GetComponent<AdsInappManager>().showInterstitialAd();
+        FindObjectOfType<AdsInappManager>().showInterstitialAd();
     }
 
 	IEnumerator AfterCutscene(){
@@ -112,7 +112,7 @@ public class GameManager : MonoBehaviour
         foreach(Transform child in Levels[LevelSelected-1].transform) //Iterate all children with for each loop.
 		{
 			if (child.name == "SpawnPoint") { //If the child is the SpawnPoint object.
-					Player.transform.position = new Vector3(child.position.x, child.position.y, child.position.z); //Move the player to the SpawnPoint position.
+					Player.transform.position = child.position; //Move the player to the SpawnPoint position.
 			}
 
 			if (child.name == "Enemies") { // if the child is Enemies object.

@@ -62,9 +62,6 @@ public class GlobalGameObject : MonoBehaviour
             PlayerPrefs.SetInt("gun5bullets", 30);
             PlayerPrefs.Save();
         }
-        else
-        {
-        }
         DontDestroyOnLoad(this.gameObject);
     }
 

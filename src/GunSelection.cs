@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class GunSelection : MonoBehaviour
 {
-    public UnityEngine.GameObject RightArrow, LeftArrow, SMG, Shotgun, Ak47, M4, Sniper, PreviousArrow,ShowRewardVideo,BuyBtn,PlayBtn;
+    public GameObject RightArrow, LeftArrow, SMG, Shotgun, Ak47, M4, Sniper, PreviousArrow,ShowRewardVideo,BuyBtn,PlayBtn;
     private int CounterWeapon;
     public Text coinsIndicator;
 
@@ -13,7 +13,7 @@ public class GunSelection : MonoBehaviour
         PlayerPrefs.SetInt("RewardedVideoForWeapon", 0);
         
         PlayerPrefs.Save(); 
-        LeftArrow.gameObject.SetActive(false);
+        LeftArrow.SetActive(false);
         PlayBtn.SetActive(true);
         BuyBtn.SetActive(false);
         ShowRewardVideo.SetActive(false);
@@ -127,8 +127,8 @@ public class GunSelection : MonoBehaviour
 
         if (CounterWeapon == 0)
         {
-            LeftArrow.gameObject.SetActive(false);
-            RightArrow.gameObject.SetActive(true);
+            LeftArrow.SetActive(false);
+            RightArrow.SetActive(true);
             SMG.SetActive(true);
             Shotgun.SetActive(false);
             Ak47.SetActive(false);
@@ -137,8 +137,8 @@ public class GunSelection : MonoBehaviour
         }
         else if (CounterWeapon == 1)
         {
-            LeftArrow.gameObject.SetActive(true);
-            RightArrow.gameObject.SetActive(true);
+            LeftArrow.SetActive(true);
+            RightArrow.SetActive(true);
             SMG.SetActive(false);
             Shotgun.SetActive(false);
             Ak47.SetActive(true);
@@ -147,8 +147,8 @@ public class GunSelection : MonoBehaviour
         }
         else if (CounterWeapon == 2)
         {
-            LeftArrow.gameObject.SetActive(true);
-            RightArrow.gameObject.SetActive(true);
+            LeftArrow.SetActive(true);
+            RightArrow.SetActive(true);
             SMG.SetActive(false);
             Shotgun.SetActive(true);
             Ak47.SetActive(false);
@@ -157,8 +157,8 @@ public class GunSelection : MonoBehaviour
         }
         else if (CounterWeapon == 3)
         {
-            LeftArrow.gameObject.SetActive(true);
-            RightArrow.gameObject.SetActive(true);
+            LeftArrow.SetActive(true);
+            RightArrow.SetActive(true);
             SMG.SetActive(false);
             Shotgun.SetActive(false);
             Ak47.SetActive(false);
@@ -167,8 +167,8 @@ public class GunSelection : MonoBehaviour
         }
         else if (CounterWeapon == 4)
         {
-            LeftArrow.gameObject.SetActive(true);
-            RightArrow.gameObject.SetActive(false);
+            LeftArrow.SetActive(true);
+            RightArrow.SetActive(false);
             SMG.SetActive(false);
             Shotgun.SetActive(false);
             Ak47.SetActive(false);

@@ -19,7 +19,7 @@ public class LevelCompleteManager : MonoBehaviour
         coins= PlayerPrefs.GetInt("RewardForThisLevel") + coins;
         PlayerPrefs.SetInt("coins", coins);
         PlayerPrefs.Save();
-        FindObjectOfType<AdsInappManager>().GetComponent<AdsInappManager>().showInterstitialAd();
+        FindObjectOfType<AdsInappManager>().showInterstitialAd();
     }
 
 

@@ -6,7 +6,7 @@ public class LevelFailedManager : MonoBehaviour
     void Start()
     {
         GameObject.Find("MusicManager").GetComponent<MusicManager>().resumeMusic();
-        FindObjectOfType<AdsInappManager>().GetComponent<AdsInappManager>().showInterstitialAd();
+        FindObjectOfType<AdsInappManager>().showInterstitialAd();
     }
 
     public void ReplayButtonPressed()
@@ -25,7 +25,7 @@ public class LevelFailedManager : MonoBehaviour
 
     public void MoreButtonPressed()
     {
-        FindObjectOfType<AdsInappManager>().GetComponent<AdsInappManager>().showMoreApps();
+        FindObjectOfType<AdsInappManager>().showMoreApps();
         GameObject.Find("SoundManager").GetComponent<SoundManager>().ButtonSoundClip();
     }
 
