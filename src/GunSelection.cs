@@ -24,14 +24,14 @@ public class GunSelection : MonoBehaviour
         coinsIndicator.text = PlayerPrefs.GetInt("coins").ToString();
     }
 
-    public void userPurchasedCoins(int val)
+    public void userPurchasedCoins(int amount)
     {
         GameObject.Find("PopupCanvas").GetComponent<PopUpManager>().popUpHeadingText.text = "Success";
-        GameObject.Find("PopupCanvas").GetComponent<PopUpManager>().popUpMessageText.text = "Purchased "+val+" Coins";
+        GameObject.Find("PopupCanvas").GetComponent<PopUpManager>().popUpMessageText.text = "Purchased "+amount+" Coins";
         GameObject.Find("PopupCanvas").GetComponent<PopUpManager>().DisplayPopUp();
-        int val1 = PlayerPrefs.GetInt("coins");
-        val1 += val;
-        PlayerPrefs.SetInt("coins", val1);
+        int coins = PlayerPrefs.GetInt("coins");
+        coins += amount;
+        PlayerPrefs.SetInt("coins", coins);
         PlayerPrefs.Save();
         coinsIndicator.text = ""+ PlayerPrefs.GetInt("coins"); 
     }
@@ -45,11 +45,11 @@ public class GunSelection : MonoBehaviour
         PlayerPrefs.Save();
     }
 
-    void addToCoins(int va)
+    void addToCoins(int amount)
     {
-        int val = PlayerPrefs.GetInt("coins");
-        val += va;
-        PlayerPrefs.SetInt("coins", val);
+        int coins = PlayerPrefs.GetInt("coins");
+        coins += amount;
+        PlayerPrefs.SetInt("coins", coins);
         PlayerPrefs.Save();
     }
 
@@ -91,9 +91,9 @@ public class GunSelection : MonoBehaviour
         if (PlayerPrefs.GetInt("coins") >= 100)
         {
             PlayerPrefs.SetInt("gun" + (CounterWeapon + 1) + "Purchased", 1);
-            int val = PlayerPrefs.GetInt("coins");
-            val -= 100;
-            PlayerPrefs.SetInt("coins", val);
+            int coins = PlayerPrefs.GetInt("coins");
+            coins -= 100;
+            PlayerPrefs.SetInt("coins", coins);
             PlayerPrefs.Save();
             PlayBtn.SetActive(true);
             BuyBtn.SetActive(false);

@@ -12,8 +12,8 @@ public class LevelCompleteManager : MonoBehaviour
         if (PlayerPrefs.GetInt("CurrentLevel") == 20) {
             next.interactable = false;
         }
-        int  val= PlayerPrefs.GetInt("CurrentLevel");
-        PlayerPrefs.SetInt("Level" + (val + 1)+"Locked",0);
+        int  level= PlayerPrefs.GetInt("CurrentLevel");
+        PlayerPrefs.SetInt("Level" + (level + 1)+"Locked",0);
         PlayerPrefs.Save();
         var coins = PlayerPrefs.GetInt("coins");
         coins= PlayerPrefs.GetInt("RewardForThisLevel") + coins;
