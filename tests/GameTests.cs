@@ -7,13 +7,13 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// A test for each job of ../shared/JOBS.md, then the rules they rest on. The engine is static: one class, one by one.
-public class JobTests
+// A test for each part of the game, then the rules they rest on. The engine is static: one class, one by one.
+public class GameTests
 {
     const string ResumedWithAd = "MenuMusic resumed\nNo ad service here: no interstitial ad";
     readonly StringWriter output = new StringWriter();
 
-    public JobTests()
+    public GameTests()
     {
         Scenes.Register();
         PlayerPrefs.DeleteAll();
@@ -51,7 +51,7 @@ public class JobTests
 
     string Said => output.ToString();
 
-    // 1. First run
+    // First run
     [Fact]
     public void FirstRunWritesTheDefaultSaveOnceAndKeepsOneGlobalObject()
     {
@@ -66,7 +66,7 @@ public class JobTests
         Assert.Equal(80, Pref("coins"));
     }
 
-    // 2. Splash
+    // Splash
     [Fact]
     public void SplashGoesToMenuAfterFourSeconds()
     {
@@ -76,7 +76,7 @@ public class JobTests
         InScene("Menu");
     }
 
-    // 3. Menu and level select, a locked level refused
+    // Menu and level select, a locked level refused
     [Fact]
     public void MenuLeadsToLevelSelectWhereOnlyAnOpenLevelStarts()
     {
@@ -89,7 +89,7 @@ public class JobTests
         Assert.Equal(1, Pref("CurrentLevel"));
     }
 
-    // 4. Gun shop
+    // Gun shop
     [Fact]
     public void GunShopPagesThroughTheGunsAndLeaves()
     {
@@ -111,7 +111,7 @@ public class JobTests
         InScene("Loading");
     }
 
-    // 5. Buying a gun, and a buy with too few coins
+    // Buying a gun, and a buy with too few coins
     [Fact]
     public void BuyingAGunTakesHundredCoinsOrIsRefused()
     {
@@ -128,7 +128,7 @@ public class JobTests
         Assert.Equal(50, Pref("coins"));
     }
 
-    // 6. Purchase and reward callbacks, called as the billing and ad service would after a purchase
+    // Purchase and reward callbacks, called as the billing and ad service would after a purchase
     [Fact]
     public void PurchaseAndRewardCallbacksAddCoinsAndGuns()
     {
@@ -143,7 +143,7 @@ public class JobTests
         Assert.All(Enumerable.Range(1, 5), gun => Assert.Equal(1, Pref("gun" + gun + "Purchased")));
     }
 
-    // 7. Loading
+    // Loading
     [Fact]
     public void LoadingSwitchesToTheGameOneSecondAfterItIsReady()
     {
@@ -154,7 +154,7 @@ public class JobTests
         InScene("MainGame");
     }
 
-    // 8. Level start: level 1 after its cutscene
+    // Level start: level 1 after its cutscene
     [Fact]
     public void LevelOneShowsTheCutsceneThenOpensAtItsSpawnPoint()
     {
@@ -170,7 +170,7 @@ public class JobTests
         Assert.Equal("0/" + GameObject.Find("Enemies").transform.childCount, Text("KillCounterText"));
     }
 
-    // 8. The other levels show the door at once; the skybox by level
+    // The other levels show the door at once; the skybox by level
     [Fact]
     public void OtherLevelsShowTheDoorAndTheirSky()
     {
@@ -185,7 +185,7 @@ public class JobTests
         Assert.True(Shown("Level20"));
     }
 
-    // 9. Killing robots
+    // Killing robots
     [Fact]
     public void KillingEveryRobotCompletesTheLevelThreeSecondsLater()
     {
@@ -205,7 +205,7 @@ public class JobTests
         InScene("LevelComplete");
     }
 
-    // 10. Level complete, Next not interactable after level 20
+    // Level complete, Next not interactable after level 20
     [Fact]
     public void LevelCompleteUnlocksTheNextLevelAndPaysTheReward()
     {
@@ -231,7 +231,7 @@ public class JobTests
         Assert.Equal(20, Pref("CurrentLevel"));
     }
 
-    // 11. Losing
+    // Losing
     [Fact]
     public void DyingLeadsToLevelFailedHalfASecondLater()
     {
@@ -251,7 +251,7 @@ public class JobTests
         InScene("Menu");
     }
 
-    // 12. Pause, holding the level's timers
+    // Pause, holding the level's timers
     [Fact]
     public void PauseHoldsTheLevelUntilResumeAndItsExitsRestartTime()
     {
@@ -270,7 +270,7 @@ public class JobTests
         Assert.Equal("Loading 1", Engine.Scene + " " + Time.timeScale);
     }
 
-    // 13. Gates, opened only by the Player, and again while closing
+    // Gates, opened only by the Player, and again while closing
     [Fact]
     public void OnlyThePlayerOpensAGateWhichClosesAfterItsClip()
     {
